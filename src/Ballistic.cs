@@ -9,6 +9,7 @@ public partial class Ballistic : MonoBehaviour {
     public GameObject m_explosionPrefab;
 
     Transform m_origin; // Origin of the bullet
+    Vector3 dir; // Flight direction
 
 
     // Firing Rate

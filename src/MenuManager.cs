@@ -134,6 +134,7 @@ public class MenuManager : MonoBehaviour
             Loading.SetActive(true);
             Store.SetActive(false);
             // Always loads the tutorial, whatever the saved flag says.
+            GameConstants.MainMenuTutorial = true;
             SceneManager.LoadScene("tutorial");
         }
     }

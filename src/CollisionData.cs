@@ -1,0 +1,4 @@
+public class CollisionData
+{
+    public object CollisionInfo;
+}
