@@ -124,7 +124,7 @@ public static class Scenes
             Many("Weapon", 7, root.transform);
             return root;
         }).ToArray();
-        shooting.m_muzzle = At(Obj("m_muzzle", player.transform), new Vector3(0, 1, 1)).transform;
+        shooting.m_muzzle = At(Obj("m_muzzle", player.transform), new Vector3(0, 1, 0.6f)).transform;
         shooting.m_gunLight = Obj("m_gunLight", shooting.m_muzzle, false);
         shooting.m_gunParticles = Add<ParticleSystem>("m_gunParticles", shooting.m_muzzle);
         var explosion = Prefab("Explosion");

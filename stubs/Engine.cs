@@ -13,14 +13,15 @@ namespace UnityEngine
     public static class Engine
     {
         public const float Step = 0.02f;
-        const float Epsilon = 1e-4f;
+        const double Epsilon = 1e-6;
 
         /// <summary>Host only: the objects of the running scene, in creation order.</summary>
         public static readonly List<GameObject> Objects = new List<GameObject>();
-        internal static readonly Dictionary<GameObject, float> destroys = new Dictionary<GameObject, float>();
+        internal static readonly Dictionary<GameObject, double> destroys = new Dictionary<GameObject, double>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static string pendingScene;
         internal static int frame;
+        internal static double clock; // game time, kept exact over long runs
         static bool building;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
@@ -35,7 +36,7 @@ namespace UnityEngine
         {
             frame++;
             Input.NextFrame();
-            Time.time += Time.deltaTime;
+            clock += 0.02 * Time.timeScale;
             Each<MonoBehaviour>(m => { if (!m.started) { m.started = true; Send(m, "Start"); } });
             Each<MonoBehaviour>(m => { if (m.started) Send(m, "FixedUpdate"); });
             Each<NavMeshAgent>(agent => agent.Advance());
@@ -44,11 +45,11 @@ namespace UnityEngine
             Each<MonoBehaviour>(m =>
             {
                 foreach (var routine in m.routines.ToList())
-                    if (routine.frame < frame && Time.time >= routine.resumeAt - Epsilon && m.routines.Contains(routine)
+                    if (routine.frame < frame && clock >= routine.resumeAt - Epsilon && m.routines.Contains(routine)
                         && m.gameObject.activeInHierarchy && !Try(routine.Step))
                         m.routines.Remove(routine);
             });
-            foreach (var due in destroys.Where(d => Time.time >= d.Value - Epsilon).ToList())
+            foreach (var due in destroys.Where(d => clock >= d.Value - Epsilon).ToList())
             {
                 destroys.Remove(due.Key);
                 due.Key.transform.parent = null;

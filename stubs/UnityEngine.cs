@@ -71,8 +71,8 @@ namespace UnityEngine
         /// end of a frame.</summary>
         public static void Destroy(GameObject obj, float t = 0)
         {
-            float due = Time.time + t;
-            Engine.destroys[obj] = Engine.destroys.TryGetValue(obj, out float earlier) ? Math.Min(earlier, due) : due;
+            double due = Engine.clock + t;
+            Engine.destroys[obj] = Engine.destroys.TryGetValue(obj, out double earlier) ? Math.Min(earlier, due) : due;
         }
 
         public static T FindObjectOfType<T>() where T : Object =>
@@ -149,13 +149,13 @@ namespace UnityEngine
     class Routine
     {
         public IEnumerator steps;
-        public float resumeAt;
+        public double resumeAt;
         public int frame;
 
         public bool Step()
         {
             if (!steps.MoveNext()) return false;
-            resumeAt = Time.time + ((steps.Current as WaitForSeconds)?.seconds ?? 0);
+            resumeAt = Engine.clock + ((steps.Current as WaitForSeconds)?.seconds ?? 0);
             frame = Engine.frame;
             return true;
         }
@@ -299,7 +299,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float time { get; internal set; }
+        public static float time => (float)Engine.clock;
         public static float deltaTime => Engine.Step * timeScale;
     }
 
