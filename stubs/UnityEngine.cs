@@ -36,6 +36,7 @@ namespace UnityEngine
         static GameObject Clone(GameObject original, Transform parent, Dictionary<Object, Object> map)
         {
             var copy = new GameObject(original.name) { tag = original.tag };
+            // The copy's root is switched on last, once the copy is whole, so its scripts wake then.
             copy.activeSelf = original.activeSelf && parent != null;
             copy.transform.parent = parent;
             copy.transform.localPosition = original.transform.localPosition;
