@@ -180,7 +180,7 @@ public class CharacterSelection : MonoBehaviour
 
     /// <summary>
     /// Skips checkLockedItem because character 0 is marked owned in MenuManager.Start, so lock and
-    /// Buy are hidden directly.
+    /// Buy are hidden and Play shown directly.
     /// </summary>
     public void initialize()
     {
@@ -192,6 +192,7 @@ public class CharacterSelection : MonoBehaviour
         characterName.text = characterNameString[0];
 
         BuyButton.SetActive(false);
+        PlayButton.SetActive(true);
 
         updateUIOfGemsAndCoins();
     }

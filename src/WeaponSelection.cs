@@ -124,7 +124,7 @@ public class WeaponSelection : MonoBehaviour
     }
 
     /// <summary>
-    /// Play and Buy are left as they are: weapon 0 is marked owned in MenuManager.Start.
+    /// Play is shown and Buy hidden: weapon 0 is marked owned in MenuManager.Start.
     /// </summary>
     public void initialize()
     {
@@ -133,6 +133,8 @@ public class WeaponSelection : MonoBehaviour
         turnSpecsOn(0);
         Name.text = weaponNames[0].ToString();
         Price.gameObject.SetActive(false);
+        playButton.SetActive(true);
+        buyButton.SetActive(false);
         checkLockedWeapon();
 
         updateUIOfGemsAndCoins();

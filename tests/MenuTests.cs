@@ -39,6 +39,8 @@ public class MenuTests
         Input.ReleaseKey(KeyCode.Escape);
         Engine.Frame();
         Assert.True(Game.Shown("MainMenu") && !Game.Shown("CharacterSelection") && !Game.Shown("characterCamera"));
+        Menu.goToCharacterSelection();
+        Assert.True(Game.Shown("PlayButton") && !Game.Shown("BuyButton") && !Game.Shown("lockInfo"));
     }
 
     [Fact]
@@ -70,6 +72,9 @@ public class MenuTests
         Assert.True(Game.Shown("SelectionGlow3") && Game.Shown("weaponSpec3") && Game.Shown("buyButton"));
         Assert.False(Game.Shown("SelectionGlow0") || Game.Shown("weaponSpec0") || Game.Shown("playButton"));
         Assert.Equal(("STEAM PUNK", "70 COINS"), (Weapons.Name.text, Weapons.Price.text));
+        Menu.goToMainMenu();
+        Menu.goToWeaponSelection();
+        Assert.True(Game.Shown("playButton") && !Game.Shown("buyButton"));
 
         Weapons.onClickGunButton(0);
         Assert.True(Game.Shown("playButton") && !Game.Shown("buyButton") && !Game.Shown("Price"));
