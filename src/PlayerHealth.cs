@@ -90,7 +90,7 @@ public class PlayerHealth : MonoBehaviour
     public void decreaseHealth(int damage)
     {
         // Every hit, including each burn tick, sets isBurning, so a single hit starts a drain that
-        // continues until deactivateBurning.
+        // continues until deactivateBurning or RevivePlayer.
         isBurning = true;
         m_health -= damage;
         
@@ -176,6 +176,7 @@ public class PlayerHealth : MonoBehaviour
 
         m_health = m_maxHealth;
         m_healthBar.value = 1f;
+        isBurning = false;
         // Rebind takes the animator out of the state entered through the isDead trigger.
         animController.getAnimator().Rebind();
         UIController.instance.GOpanel.SetActive(false);

@@ -260,5 +260,7 @@ public class PlayTests
         Assert.False(Health.isDead || Game.Shown("GOpanel"));
         Assert.Equal((100, 1, 1), (Health.m_health, Health.m_healthBar.value, Time.timeScale));
         Assert.Empty(animator.triggers);
+        Engine.Wait(1);
+        Assert.Equal(100, Health.m_health);
     }
 }
