@@ -85,8 +85,13 @@ public class EnemyController : MonoBehaviour
 
     void changeMaterialOnHit()
     {
-        originalMat = new Material(bodyMesh.materials[0]);
-        originalTexture = bodyMesh.materials[0].mainTexture;
+        // The copy and the texture are taken once, at the first hit, so a hit that lands while the
+        // last one is still shown neither makes another copy nor records the cleared texture.
+        if (!originalMat)
+        {
+            originalMat = new Material(bodyMesh.materials[0]);
+            originalTexture = bodyMesh.materials[0].mainTexture;
+        }
         bodyMesh.materials[0] = originalMat;
         bodyMesh.materials[0].mainTexture = null;
         StartCoroutine(revertMaterial(originalMat,originalTexture,0.05f));
