@@ -53,7 +53,7 @@ public class PlayerMovement : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        m_isEnemyInRange = false;
+        if (other.CompareTag("enemy")) m_isEnemyInRange = false;
         
     }
 
