@@ -95,7 +95,7 @@ public class PlayerHealth : MonoBehaviour
         m_health -= damage;
         
         // The bar takes a 0–1 fraction: 30 of 120 health shows 0.25.
-        m_healthBar.value = (float) m_health / m_maxHealth;
+        m_healthBar.value = m_health / m_maxHealth;
         
 
 
@@ -110,7 +110,7 @@ public class PlayerHealth : MonoBehaviour
         isBurning = true;
         m_health -= damage;
 
-        m_healthBar.value = (float)m_health / m_maxHealth;
+        m_healthBar.value = m_health / m_maxHealth;
 
 
 

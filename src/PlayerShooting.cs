@@ -123,7 +123,7 @@ public class PlayerShooting : MonoBehaviour
         if (!PlayerHealth.instance.isDead)
         {
             GameObject shotTemp;
-            shotTemp = Instantiate(m_ballisticPrefab[weaponIndex], m_muzzle.position, m_muzzle.localRotation) as GameObject;
+            shotTemp = Instantiate(m_ballisticPrefab[weaponIndex], m_muzzle.position, m_muzzle.localRotation);
             
             shotTemp.GetComponent<Ballistic>().OriginTransform = m_muzzle; // Set Muzzle of the bullet for directional movement
 

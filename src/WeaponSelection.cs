@@ -54,7 +54,7 @@ public class WeaponSelection : MonoBehaviour
         index = ind;
         turnGlowOn(index);
         turnSpecsOn(index);
-        Name.text = weaponNames[index].ToString();
+        Name.text = weaponNames[index];
 
         // Locked weapons show their price and Buy; owned ones show Play.
         if (PlayerPrefs.GetInt(GameConstants.Weapon + index, 0) == 0)
@@ -131,7 +131,7 @@ public class WeaponSelection : MonoBehaviour
         index = 0;
         turnGlowOn(0);
         turnSpecsOn(0);
-        Name.text = weaponNames[0].ToString();
+        Name.text = weaponNames[0];
         Price.gameObject.SetActive(false);
         playButton.SetActive(true);
         buyButton.SetActive(false);
