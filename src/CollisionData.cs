@@ -1,4 +1,3 @@
 public class CollisionData
 {
-    public object CollisionInfo;
 }

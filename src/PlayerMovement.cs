@@ -64,7 +64,6 @@ public class PlayerMovement : MonoBehaviour
     public void OnTriggerEnterEvent_Listner(CollisionData data)
     {
 
-        Collider collider = data.CollisionInfo as Collider;
       
     }
 
