@@ -90,7 +90,7 @@ public class PlayTests
         Assert.Equal(start + new Vector3(10, 0, 0), bullet.transform.position);
         Engine.Wait(0.48f);
         Assert.True(bullet);
-        Engine.Wait(0.02f);
+        Engine.Wait(Engine.Step);
         Assert.False(bullet);
     }
 
